@@ -88,6 +88,7 @@ public class DriveMe : MonoBehaviour
                 // The sound object gets the speed limit in effect at start. Later changes to
                 // topSpeed from the boost are not passed on.
                 BSound.MAXSPEED = (int)topSpeed;
+                BSound.StartCarEngineSound();
             }
         }
     
