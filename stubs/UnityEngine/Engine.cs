@@ -51,14 +51,17 @@ namespace UnityEngine
 					body.transform.position += body.velocity * Time.deltaTime;
 			Send (behaviours, "Update");
 			foreach (var r in routines.ToArray ())
-				if (routines.Contains (r) && now + 1e-4 >= r.wake)
+				if (routines.Contains (r) && Due (r.wake))
 					Step (r);
 			Send (behaviours, "LateUpdate");
-			foreach (var d in doomed.Where (d => d.at <= now + 1e-4).ToArray ()) {
+			foreach (var d in doomed.Where (d => Due (d.at)).ToArray ()) {
 				doomed.Remove (d);
 				DestroyNow (d.obj);
 			}
 		}
+
+		// Game time sums float frames, so a wait of whole frames may fall a hair short.
+		static bool Due (double at) { return now + 1e-4 >= at; }
 
 		static bool Runs (MonoBehaviour b) { return b && b.enabled && b.gameObject.activeInHierarchy; }
 
