@@ -79,6 +79,8 @@ public class CharacterWalkinggirl : MonoBehaviour {
 		Walk = true;
 		// Lets the next hit by a UserCar count again.
 		Reset = true;
+		// The check of this hit is done; the next hit starts its own.
+		StopCoroutine ("AccidentCheck");
 	}
 
 

@@ -20,10 +20,10 @@ public class CheckPointScript : MonoBehaviour {
 	{
 		// Only objects tagged UserCar hide the checkpoint.
 		if (other.gameObject.tag == "UserCar") {
-			StartCoroutine ("Reapwan");
 			this.gameObject.SetActive (false);
+			// Hiding this object would stop its own coroutine, so the sound object runs the respawn.
 			if (BGS) {
-
+				BGS.StartCoroutine (Reapwan ());
 			}
 		}
 	}

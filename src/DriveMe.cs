@@ -28,6 +28,7 @@ public class DriveMe : MonoBehaviour
     public Vector3 Center;
     bool forCheck;
     bool revCheck;
+    bool boostCheck;
 
     public WheelCollider FrontLeftWheel;
     public WheelCollider FrontRightWheel;
@@ -203,7 +204,7 @@ public class DriveMe : MonoBehaviour
     {
         maxTroque = 2000;
         topSpeed = 100f;
-        forCheck = true;
+        boostCheck = true;
         StartCoroutine("BusterOff");
 
         foreach (GameObject child in particle)
@@ -223,7 +224,7 @@ public class DriveMe : MonoBehaviour
         {
             child.SetActive(false);
         }
-        forCheck = false;
+        boostCheck = false;
         maxTroque = 1000;
         topSpeed = 40f;
         StopCoroutine("BusterOff");
@@ -327,7 +328,7 @@ public class DriveMe : MonoBehaviour
         FrontLeftWheel.steerAngle = currentsteer;
         FrontRightWheel.steerAngle = currentsteer;
   
-        if (Input.GetKey("up") || forCheck==true)
+        if (Input.GetKey("up") || forCheck==true || boostCheck==true)
         {
             // If a rear wheel still spins backward, forward input brakes first and only drives
             // once it stops. Brake torque set here is not cleared until the next branch.
@@ -638,13 +639,14 @@ public class DriveMe : MonoBehaviour
             }
 
             // Landing on the city after the lift-off step drops the car back to ground mode.
-            // Unlike the trigger path, the reverse clip here starts from its current time.
+            // As on the trigger path, the reverse clip starts from its end.
             if (IsFan == true && IsFlyCar == true && IsTriger == true)
             {
                 planeimg.texture = planered;
                 PlayerPrefs.SetInt("plane", 0);
 
                 this.gameObject.GetComponent<Animation>()["Take 001"].speed = -1f;
+                this.gameObject.GetComponent<Animation>()["Take 001"].time = this.gameObject.GetComponent<Animation>()["Take 001"].length;
                 this.gameObject.GetComponent<Animation>().Play("Take 001");
 
                 GetComponent<Rigidbody>().useGravity = true;

@@ -91,10 +91,10 @@ public class JobTests
 	{
 		Do ("wait 0.02", "click Car0 BusterStart", "wait 0.02");
 		Assert.Equal ((2000f, 100f, 2000f), (Car.maxTroque, Car.topSpeed, Get<WheelCollider> ("RL").motorTorque));
-		Do ("wait 9.94");
+		Do ("click Car0 LiverDown", "wait 9.94");
 		Assert.True (Active ("Boost"));
-		Do ("wait 0.04");
-		Assert.Equal ((1000f, 40f), (Car.maxTroque, Car.topSpeed));
+		Do ("wait 0.06");
+		Assert.Equal ((1000f, 40f, 1000f), (Car.maxTroque, Car.topSpeed, Get<WheelCollider> ("RL").motorTorque));
 		Assert.False (Active ("Boost"));
 	}
 
@@ -181,7 +181,7 @@ public class JobTests
 		TakeOff ();
 		Do ("collide Car0 City");
 		Assert.False (DriveMe.IsFlyCar || Car.IsFan);
-		Assert.Equal (("Take 001 at speed -1", 0, "planered"), (anim.playing, PlayerPrefs.GetInt ("plane"), Get<RawImage> ("PlaneIcon").texture.name));
+		Assert.Equal (("Take 001 at speed -1", 1f, 0, "planered"), (anim.playing, anim ["Take 001"].time, PlayerPrefs.GetInt ("plane"), Get<RawImage> ("PlaneIcon").texture.name));
 		Do ("set Car0 Rigidbody.velocity 0,0,0", "wait 0.02");
 		TakeOff ();
 		Do ("trigger Car0 City");

@@ -61,7 +61,12 @@ namespace UnityEngine
 
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public void SetActive (bool value) { active = value; }
+		// As in Unity, deactivating an object stops the coroutines of the behaviours it hides.
+		public void SetActive (bool value)
+		{
+			active = value;
+			Engine.routines.RemoveAll (r => r.owner && !r.owner.gameObject.activeInHierarchy);
+		}
 
 		public T AddComponent<T> () where T : Component, new()
 		{
@@ -178,6 +183,8 @@ namespace UnityEngine
 			var body = (System.Collections.IEnumerator)Method (methodName).Invoke (this, null);
 			Engine.StartCoroutine (this, methodName, body);
 		}
+
+		public void StartCoroutine (System.Collections.IEnumerator routine) { Engine.StartCoroutine (this, null, routine); }
 
 		public void StopCoroutine (string methodName) { Engine.routines.RemoveAll (r => r.owner == this && r.name == methodName); }
 
