@@ -93,9 +93,11 @@ public class JobTests
 		Assert.Equal ((2000f, 100f, 2000f), (Car.maxTroque, Car.topSpeed, Get<WheelCollider> ("RL").motorTorque));
 		Do ("click Car0 LiverDown", "wait 9.94");
 		Assert.True (Active ("Boost"));
-		Do ("wait 0.06");
-		Assert.Equal ((1000f, 40f, 1000f), (Car.maxTroque, Car.topSpeed, Get<WheelCollider> ("RL").motorTorque));
+		Do ("wait 0.04");
+		Assert.Equal ((1000f, 40f), (Car.maxTroque, Car.topSpeed));
 		Assert.False (Active ("Boost"));
+		Do ("wait 0.02");
+		Assert.Equal (1000f, Get<WheelCollider> ("RL").motorTorque);
 	}
 
 	[Fact]
