@@ -61,16 +61,16 @@ public class BGSound : MonoBehaviour {
 		if (EngineSoundOnOff)
 		{
 			// Low sources reach pitch 1 at a fifth of MAXSPEED, e.g. 54 of 270.
-			LowAcc.pitch = (float)CurentSpeed / MAXSPEED*5;
-			LowDicc.pitch = (float)CurentSpeed / MAXSPEED*5;
+			LowAcc.pitch = CurentSpeed / MAXSPEED*5;
+			LowDicc.pitch = CurentSpeed / MAXSPEED*5;
 
-			HighAcc.pitch = (float)CurentSpeed / MAXSPEED;
-			HighDicc.pitch = (float)CurentSpeed / MAXSPEED;
+			HighAcc.pitch = CurentSpeed / MAXSPEED;
+			HighDicc.pitch = CurentSpeed / MAXSPEED;
 
 			// HighAcc fades in and HighDicc fades out as speed rises, so their volumes always sum
 			// to 1.
-			HighAcc.volume = (float)CurentSpeed / MAXSPEED;
-			HighDicc.volume = (1 - (float)CurentSpeed /MAXSPEED);
+			HighAcc.volume = CurentSpeed / MAXSPEED;
+			HighDicc.volume = (1 - CurentSpeed /MAXSPEED);
 
 			if (IsACCELARATING)
 			{
@@ -78,8 +78,8 @@ public class BGSound : MonoBehaviour {
 					// their last values.
 					if (CurentSpeed <= MAXSPEED / 5) 
 					{
-						LowAcc.volume = (float)CurentSpeed / (MAXSPEED / 5);
-						LowDicc.volume = (1 - (float)CurentSpeed / (MAXSPEED / 5));
+						LowAcc.volume = CurentSpeed / (MAXSPEED / 5);
+						LowDicc.volume = (1 - CurentSpeed / (MAXSPEED / 5));
 
 					}
 
@@ -87,8 +87,8 @@ public class BGSound : MonoBehaviour {
 			else
 			{
 				// Low sources are silent whenever not accelerating.
-				LowAcc.volume =(float) 0;
-				LowDicc.volume =(float) 0;
+				LowAcc.volume = 0;
+				LowDicc.volume = 0;
 
 			}
 		}

@@ -12,13 +12,13 @@ public class BTScale : MonoBehaviour {
 	{
 		// Sizes relative to a 1032x600 layout, taking the smaller ratio so the button keeps its
 		// shape and fits, e.g. parent 2064x900 gives 1.5.
-		float widthration = (float)parentsize.rect.width / 1032;
-		float heightratio = (float)parentsize.rect.height / 600;
+		float widthratio = parentsize.rect.width / 1032;
+		float heightratio = parentsize.rect.height / 600;
 
 
 		float ratio = 0f;
-		if (widthration < heightratio) {
-			ratio = widthration;
+		if (widthratio < heightratio) {
+			ratio = widthratio;
 		} else {
 			ratio = heightratio;
 		}
