@@ -42,7 +42,7 @@ public class DriveMe : MonoBehaviour
     public Transform JoyObject;
         public GameObject CamObject;
     public bool IsFan=false;
-    bool IsTriger = false;
+    bool IsAirborne = false;
     public bool DestroyFan;
     public bool IsMainFan=false;
     bool IsSpeedPlane = false;
@@ -131,7 +131,6 @@ public class DriveMe : MonoBehaviour
 		{
 			if (path_obj != this.transform)
 			{
-				path_objs = ResetPoint.GetComponentsInChildren<Transform>();
 				path.Add(path_obj);
 			}
 		}
@@ -166,16 +165,16 @@ public class DriveMe : MonoBehaviour
 		ClickSound ();
         if (this.gameObject.activeSelf)
         {
-			// Holds a plain distance despite the name, starting far above any real one. An empty
-			// path leaves closestTransform as it was, or null on first use.
-			float closestDistanceSqr = 1e9f;
+			// Starts far above any real distance. An empty path leaves closestTransform as it was,
+			// or null on first use.
+			float closestDistance = 1e9f;
 			Vector3 currentPosition = transform.position;
 			foreach(Transform potentialTarget in path)
 			{
-				float distanceSqrToTarget = Vector3.Distance(currentPosition, potentialTarget.position);
-				if(distanceSqrToTarget < closestDistanceSqr)
+				float distanceToTarget = Vector3.Distance(currentPosition, potentialTarget.position);
+				if(distanceToTarget < closestDistance)
 				{
-					closestDistanceSqr = distanceSqrToTarget;
+					closestDistance = distanceToTarget;
 					closestTransform = potentialTarget;
 				}
 			}
@@ -233,12 +232,11 @@ public class DriveMe : MonoBehaviour
     {
         // Input mode from PlayerPrefs: 3 steers by joystick X, 4 by touch arrows, 1 by keys or
         // steer buttons.
-        int  joystick1 = PlayerPrefs.GetInt("Input_Controllers");
-        if (joystick1 == 3)
+        int mode = PlayerPrefs.GetInt("Input_Controllers");
+        if (mode == 3)
         {
             // Joystick X of 1.5 gives a steer angle of 30 degrees.
-            float k = JoyObject.transform.localPosition.x * 20f;
-            currentsteer = k;
+            currentsteer = JoyObject.transform.localPosition.x * 20f;
         }
 
         DhuvadoStart();
@@ -269,36 +267,33 @@ public class DriveMe : MonoBehaviour
             // it.
             transform.Translate(Vector3.forward * Time.deltaTime * MoveSkySpeed);
             GameObject camObj = GameObject.FindWithTag("MainCamera");
-            playarea Player1 = camObj.GetComponent<playarea>();
-            Player1.steer.enabled = false;
-            Player1.left.enabled = false;
-            Player1.right.enabled = false;
-            Player1.Joystick.SetActive(true);
+            playarea playArea = camObj.GetComponent<playarea>();
+            playArea.steer.enabled = false;
+            playArea.left.enabled = false;
+            playArea.right.enabled = false;
+            playArea.Joystick.SetActive(true);
             // Joystick X yaws by x/2 and rolls by -x/2, and Y pitches by -y/3, each frame. A stick
             // at (4, 3) turns by (-1, 2, -2) degrees per frame, so the turn rate follows the frame
             // rate.
-            float z = JoyObject.transform.localPosition.x;
-            float z1 = z/2f;
-            float z2 = -z / 2f;
-            float k1 = JoyObject.transform.localPosition.y;
-            float k2 = -k1 / 3f;
-            transform.Rotate(k2,z1,z2);
+            float stickX = JoyObject.transform.localPosition.x;
+            float stickY = JoyObject.transform.localPosition.y;
+            transform.Rotate(-stickY / 3f, stickX / 2f, -stickX / 2f);
             // With the stick centred after take-off, roll and pitch ease back toward level. An
             // angle above 180 targets 360 so Slerp takes the short way.
             if (JoyObject.transform.localPosition.x == 0)
             {
-                if (JoyObject.transform.localPosition.y == 0 && IsTriger)
+                if (JoyObject.transform.localPosition.y == 0 && IsAirborne)
                 {
-                    float yangle = 0;
+                    float zangle = 0;
                     float xangle = 0;
                     if (transform.eulerAngles.z > 180)
-                        yangle = 360;
+                        zangle = 360;
 
                     if (transform.eulerAngles.x > 180)
                         xangle = 360;
 
 
-                    Vector3 realAngle = new Vector3(xangle, transform.eulerAngles.y, yangle);
+                    Vector3 realAngle = new Vector3(xangle, transform.eulerAngles.y, zangle);
 
                     transform.eulerAngles = Vector3.Slerp(transform.eulerAngles, realAngle, Time.deltaTime * 1f);
                 }
@@ -383,10 +378,10 @@ public class DriveMe : MonoBehaviour
             RearLeftWheel.brakeTorque = decellarationSpeed;
             RearRightWheel.brakeTorque = decellarationSpeed;
         }
-		int joystick1 = PlayerPrefs.GetInt("Input_Controllers");
+		int mode = PlayerPrefs.GetInt("Input_Controllers");
 		// Mode 4 passes currentsteer straight to the wheels. When neither side is held, it is
 		// zeroed so it does not carry over.
-		if (joystick1 == 4) {
+		if (mode == 4) {
 			if (leftCheck) {
 				speedFactor =	GetComponent<Rigidbody>().velocity.magnitude / topSpeed;
 				currentsteer1 = currentsteer;
@@ -404,7 +399,7 @@ public class DriveMe : MonoBehaviour
 
 			}
 
-		} else if (joystick1 == 1) {
+		} else if (mode == 1) {
 			if (leftCheckB || Input.GetKey ("left")) {
 			
 				// Steering narrows with speed. At 10 m/s with topSpeed 50, the factor is 0.56 and
@@ -570,10 +565,10 @@ public class DriveMe : MonoBehaviour
             GameObject camObj = GameObject.FindWithTag("MainCamera");
             if (camObj)
             {
-                playarea Player1 = camObj.GetComponent<playarea>();
-                if (Player1)
+                playarea playArea = camObj.GetComponent<playarea>();
+                if (playArea)
                 {
-                    Player1.ChooseControl();
+                    playArea.ChooseControl();
                 }
             }
 
@@ -584,7 +579,7 @@ public class DriveMe : MonoBehaviour
 
             IsFlyCar = false;
             IsFan = false;
-            IsTriger = false;
+            IsAirborne = false;
             DestroyFan = false;
            
             StopCoroutine("StartSkyFly");
@@ -606,10 +601,10 @@ public class DriveMe : MonoBehaviour
                 GameObject camObj = GameObject.FindWithTag("MainCamera");
                 if (camObj)
                 {
-                    playarea Player1 = camObj.GetComponent<playarea>();
-                    if (Player1)
+                    playarea playArea = camObj.GetComponent<playarea>();
+                    if (playArea)
                     {
-                        Player1.ChooseControl();
+                        playArea.ChooseControl();
                     }
                 }
                 Fan FanObj = collision.contacts[0].thisCollider.gameObject.GetComponentInChildren<Fan>();
@@ -631,7 +626,7 @@ public class DriveMe : MonoBehaviour
                     GetComponent<Rigidbody>().isKinematic = false;
                     IsFlyCar = false;
                     IsFan = false;
-                    IsTriger = false;
+                    IsAirborne = false;
                    
                     StopCoroutine("StartSkyFly");
                     StopCoroutine("FanFlag");
@@ -640,7 +635,7 @@ public class DriveMe : MonoBehaviour
 
             // Landing on the city after the lift-off step drops the car back to ground mode.
             // As on the trigger path, the reverse clip starts from its end.
-            if (IsFan == true && IsFlyCar == true && IsTriger == true)
+            if (IsFan == true && IsFlyCar == true && IsAirborne == true)
             {
                 planeimg.texture = planered;
                 PlayerPrefs.SetInt("plane", 0);
@@ -654,15 +649,15 @@ public class DriveMe : MonoBehaviour
                 GameObject camObj = GameObject.FindWithTag("MainCamera");
                 if (camObj)
                 {
-                    playarea Player1 = camObj.GetComponent<playarea>();
-                    if (Player1)
+                    playarea playArea = camObj.GetComponent<playarea>();
+                    if (playArea)
                     {
-                        Player1.ChooseControl();
+                        playArea.ChooseControl();
                     }
                 }
                 IsFlyCar = false;
                 IsFan = false;
-                IsTriger = false;
+                IsAirborne = false;
                 DestroyFan = false;
 
                 StopCoroutine("StartSkyFly");
@@ -684,7 +679,7 @@ public class DriveMe : MonoBehaviour
 		}
      
 
-		if (other.gameObject.tag == "CITY" && IsFan == true && IsFlyCar == true && IsTriger == true)
+		if (other.gameObject.tag == "CITY" && IsFan == true && IsFlyCar == true && IsAirborne == true)
 		{
 			this.gameObject.GetComponent<Animation>()["Take 001"].speed = -1f;
 			this.gameObject.GetComponent<Animation>()["Take 001"].time = this.gameObject.GetComponent<Animation>()["Take 001"].length;
@@ -695,15 +690,15 @@ public class DriveMe : MonoBehaviour
 			GameObject camObj = GameObject.FindWithTag("MainCamera");
 			if (camObj)
 			{
-				playarea Player1 = camObj.GetComponent<playarea>();
-				if (Player1)
+				playarea playArea = camObj.GetComponent<playarea>();
+				if (playArea)
 				{
-					Player1.ChooseControl();
+					playArea.ChooseControl();
 				}
 			}
 			IsFlyCar = false;
 			IsFan = false;
-			IsTriger = false;
+			IsAirborne = false;
 			DestroyFan = false;
 			StopCoroutine("StartSkyFly");
 			StopCoroutine("FanFlag");
@@ -714,7 +709,7 @@ public class DriveMe : MonoBehaviour
 		}
 	}
     /// <summary>
-    /// After 3 seconds, one 0.1 second kinematic pulse stops the car's motion. IsTriger then marks
+    /// After 3 seconds, one 0.1 second kinematic pulse stops the car's motion. IsAirborne then marks
     /// the airborne state that levelling and crash handling need.
     /// </summary>
     IEnumerator StartSkyFly()
@@ -725,7 +720,7 @@ public class DriveMe : MonoBehaviour
         {
             dust.Stop();
             GetComponent<Rigidbody>().isKinematic = true;
-            IsTriger = true;
+            IsAirborne = true;
             yield return new WaitForSeconds(0.1f);
             GetComponent<Rigidbody>().isKinematic = false;
             GetComponent<Rigidbody>().useGravity = false;
