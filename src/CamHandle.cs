@@ -10,20 +10,20 @@ public class CamHandle : MonoBehaviour {
 	public float height = 1.4f;
 	public float rotationDamping = 1.0f;
 	public float heightDamping = 2.0f;
-	float zoomRacio = 0.5f;
+	float zoomRatio = 0.5f;
 	float DefaultFOV = 60;
 	Vector3 rotationVector;
-	int camint = 0;int k;
+	int camPreset = 0;int selectedCar;
 	void Start () 
 	{
 		// Used as an index into UserCar, so it must be below UserCar.Length.
-		k = PlayerPrefs.GetInt("selectedCar");
-		if (k == 2 || k == 5||k==6)
+		selectedCar = PlayerPrefs.GetInt("selectedCar");
+		if (selectedCar == 2 || selectedCar == 5||selectedCar==6)
 		{
 			height = 1.8f;
 			distance = 4.3f;
 		} 
-		else if (k == 0 || k == 1 || k == 3||k==4)
+		else if (selectedCar == 0 || selectedCar == 1 || selectedCar == 3||selectedCar==4)
 		{
 			height = 1.8f;
 			distance = 3.5f;
@@ -31,9 +31,9 @@ public class CamHandle : MonoBehaviour {
 		for (int i = 0; i < UserCar.Length; i++) {
 			UserCar [i].SetActive (false);
 		}
-		UserCar[k].SetActive(true);
-		transform.position = UserCar [k].transform.position;
-		transform.rotation = UserCar [k].transform.rotation;
+		UserCar[selectedCar].SetActive(true);
+		transform.position = UserCar [selectedCar].transform.position;
+		transform.rotation = UserCar [selectedCar].transform.rotation;
 	}
 
 	/// <summary>
@@ -42,7 +42,7 @@ public class CamHandle : MonoBehaviour {
 	void LateUpdate () 
 	{
 		float wantedSteerangle = rotationVector.y;
-		float wantedHeight = UserCar[k].transform.position.y + height;
+		float wantedHeight = UserCar[selectedCar].transform.position.y + height;
 
 		float currentSteerAngle = transform.eulerAngles.y;
 		float currentHeight = transform.position.y;
@@ -56,28 +56,28 @@ public class CamHandle : MonoBehaviour {
 
 		Quaternion currentRotation = Quaternion.Euler (0, currentSteerAngle, 0);
 
-		transform.position = UserCar[k].transform.position;
+		transform.position = UserCar[selectedCar].transform.position;
 		transform.position -= currentRotation * Vector3.forward * distance;
 
 		transform.position = new Vector3 (transform.position.x,currentHeight,transform.position.z);
 		// The car stays centred even while yaw and height are still catching up.
-		transform.LookAt (UserCar[k].transform);
+		transform.LookAt (UserCar[selectedCar].transform);
 	}
 	void FixedUpdate()
 	{
-		Vector3 localvelocity = UserCar[k].transform.InverseTransformDirection(UserCar[k].GetComponent<Rigidbody>().velocity);
+		Vector3 localvelocity = UserCar[selectedCar].transform.InverseTransformDirection(UserCar[selectedCar].GetComponent<Rigidbody>().velocity);
 		// Backing up faster than 0.3 m/s swings the camera target 140 degrees round.
 		if (localvelocity.z < -0.3) 
 		{
-			rotationVector.y = UserCar [k].transform.eulerAngles.y + 140;
+			rotationVector.y = UserCar [selectedCar].transform.eulerAngles.y + 140;
 		}
 		else 
 		{
-			rotationVector.y = UserCar[k].transform.eulerAngles.y;
+			rotationVector.y = UserCar[selectedCar].transform.eulerAngles.y;
 		}
-		float MyCarSpeed = this.UserCar[k].GetComponent<Rigidbody>().velocity.magnitude;
+		float MyCarSpeed = this.UserCar[selectedCar].GetComponent<Rigidbody>().velocity.magnitude;
 		// Widens with speed, e.g. 20 m/s gives 60 + 10 = 70 degrees.
-		GetComponent<Camera> ().fieldOfView = DefaultFOV + MyCarSpeed * zoomRacio;
+		GetComponent<Camera> ().fieldOfView = DefaultFOV + MyCarSpeed * zoomRatio;
 
 	}
 
@@ -90,45 +90,45 @@ public class CamHandle : MonoBehaviour {
 		int selected = PlayerPrefs.GetInt ("selectedCar");
 		if (selected == 0  || selected == 1||  selected == 3||selected==4) 
 		{
-			if (camint == 0) 
+			if (camPreset == 0) 
 			{
 				height = 1.5f;
 				distance = 3.3f;
-				camint = 1;
+				camPreset = 1;
 			} 
-			else if (camint == 1) 
+			else if (camPreset == 1) 
 			{
 				height = 1.2f;
 				distance = 3f;
-				camint = 2;
+				camPreset = 2;
 			} 
-			else if (camint == 2) 
+			else if (camPreset == 2) 
 			{
 				height = 1.8f;
 				distance = 3.5f;
-				camint = 0;
+				camPreset = 0;
 			
 			}
 		}
-		else if (selected == 2 || k == 5||k==6)
+		else if (selected == 2 || selectedCar == 5||selectedCar==6)
 		{
-			if (camint == 0) 
+			if (camPreset == 0) 
 			{
 				height = 1.8f;
 				distance = 4.3f;
-				camint = 1;
+				camPreset = 1;
 			} 
-			else if (camint == 1) 
+			else if (camPreset == 1) 
 			{
 				height = 2f;
 				distance = 5f;
-				camint = 2;
+				camPreset = 2;
 			} 
-			else if (camint == 2) 
+			else if (camPreset == 2) 
 			{
 				height = 2.5f;
 				distance = 4.5f;
-				camint = 0;
+				camPreset = 0;
 
 			}
 		}
