@@ -9,7 +9,7 @@ public class AIFLY : MonoBehaviour {
 	public float currentsteer;
 	public float speed;
 	public Vector3 Center;
-	public Vector3 abc;
+	public Vector3 StartPosition;
 
 	public float topSpeed = 50f;
 	public float brakeTorque = 1500;
@@ -18,7 +18,7 @@ public class AIFLY : MonoBehaviour {
 
 	void Start () {
 		// Start position, restored when the object hits END.
-		abc = transform.position;
+		StartPosition = transform.position;
 		GetComponent<Animation> () ["Take 001"].speed = 1f;
 		GetComponent<Animation> ().Play ("Take 001");
 	}
@@ -31,7 +31,7 @@ public class AIFLY : MonoBehaviour {
 	void OnCollisionEnter(Collision other)
 	{
 		if (other.gameObject.name == "END") {
-			transform.position=abc;
+			transform.position=StartPosition;
 		}
 	}
 }

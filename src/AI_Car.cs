@@ -38,7 +38,7 @@ public class AI_Car : MonoBehaviour
 	public bool Reset = true;
 	Vector3 MyLastPosition;
 
-	int DefaultValue;
+	int StartWaypoint;
 
 	void Start () 
 	{
@@ -53,7 +53,7 @@ public class AI_Car : MonoBehaviour
 		StartCoroutine ("AccidentCheck");
 		// Captured before any Update runs, so this is the inspector start waypoint that ResetMe
 		// restores.
-		DefaultValue = curentObj;
+		StartWaypoint = curentObj;
 	}
 
 	void Update () 
@@ -147,7 +147,7 @@ public class AI_Car : MonoBehaviour
 			transform.position = MyOldPosition;
 			transform.rotation = MyOldRotation;
 
-			curentObj = DefaultValue;
+			curentObj = StartWaypoint;
 			IsRunnable = true;
 		}
 	}
@@ -159,12 +159,12 @@ public class AI_Car : MonoBehaviour
 			yield return new WaitForSeconds (ResetTime);
 			// Rounded to centimetres and height is ignored, so only a car that has not moved on
 			// the ground for ResetTime seconds is reset.
-			double YY = Math.Round (this.transform.position.x, 2);
-			double XX = Math.Round (this.transform.position.z, 2);
-			double YY1 = Math.Round (MyLastPosition.x, 2);
-			double XX1 = Math.Round (MyLastPosition.z, 2);
+			double x = Math.Round (this.transform.position.x, 2);
+			double z = Math.Round (this.transform.position.z, 2);
+			double lastX = Math.Round (MyLastPosition.x, 2);
+			double lastZ = Math.Round (MyLastPosition.z, 2);
 
-			if (YY1 == YY && XX1 == XX  ) {
+			if (lastX == x && lastZ == z) {
 				ResetMe ();
 			}
 			MyLastPosition = this.transform.position;
