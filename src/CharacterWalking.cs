@@ -46,8 +46,8 @@ public class CharacterWalking : MonoBehaviour {
 
 	void GetSteer()
 	{
-		float RelativeLocation = Vector3.Distance (transform.position, path [curentObj].position);
-		if (RelativeLocation < distance)
+		float distanceToTarget = Vector3.Distance (transform.position, path [curentObj].position);
+		if (distanceToTarget < distance)
 		{
 			curentObj++;
 		}
@@ -108,9 +108,9 @@ public class CharacterWalking : MonoBehaviour {
 				StartCoroutine ("AccidentCheck");
 				GetComponent<Animation> ().Stop ("C1");
 				GetComponent<Animation> ().Play ("death");
-				GameObject OBJECT = GameObject.Find ("forSound");
-				if (OBJECT) {
-					BGSound BGS = OBJECT.GetComponent<BGSound> ();
+				GameObject forSound = GameObject.Find ("forSound");
+				if (forSound) {
+					BGSound BGS = forSound.GetComponent<BGSound> ();
 					if (BGS) {
 						BGS.CharacteManON ();
 					}
