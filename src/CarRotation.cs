@@ -21,11 +21,11 @@ public class CarRotation : MonoBehaviour
 	{
 		if (rotate1) 
 		{
-			SwingOpen ();
+			Spin ();
 		}
 	}
 
-	void SwingOpen()
+	void Spin()
 	{
 		// Spins about its own up axis at rotationDegreesAmount degrees per second.
 		transform.RotateAround (transform.position, transform.up, Time.deltaTime * rotationDegreesAmount);

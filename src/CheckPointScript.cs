@@ -23,12 +23,12 @@ public class CheckPointScript : MonoBehaviour {
 			this.gameObject.SetActive (false);
 			// Hiding this object would stop its own coroutine, so the sound object runs the respawn.
 			if (BGS) {
-				BGS.StartCoroutine (Reapwan ());
+				BGS.StartCoroutine (Respawn ());
 			}
 		}
 	}
 
-	IEnumerator Reapwan()
+	IEnumerator Respawn()
 	{
 		yield return new WaitForSeconds (10);
 		this.gameObject.SetActive (true);

@@ -20,8 +20,8 @@ public class Fan : MonoBehaviour
                 DM.IsMainFan = true;
             }
             // Spawns the falling wing effect, which is removed after 5 seconds.
-            GameObject Effect1 = Instantiate(Wings, transform.position, transform.rotation) as GameObject;
-            Destroy(Effect1, 5f);
+            GameObject fallingWing = Instantiate(Wings, transform.position, transform.rotation) as GameObject;
+            Destroy(fallingWing, 5f);
             gameObject.SetActive(false);
         }
     }
